@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class GameModelManager : SingletonMonoBehaviour<GameModelManager> {
+
+	[HideInInspector]
+	private GameObject	gameSurface;
+
+	// Post point GameOver
+	private GameObject	evulationBar;
+	private GameObject	rainPrefeb2d;
+
+	//　マップリスト
+	List<StageInformation>	mapList;
+
+	//　ここには削除する必要するオブジェクトを保存する
+	private List<GameObject> temporaryInitiatGameObjectList;
+
+	// Game Panelの本物を返す
+	public GameObject	GetSurfacePanel() {
+		return gameSurface;
+	}
+
+	// TemporayオブジェクトをListに追加する
+	public void AddTemporayObjects(GameObject gameObject) {
+		if (null == temporaryInitiatGameObjectList) {
+			temporaryInitiatGameObjectList = new List<GameObject>();
+		}
+		temporaryInitiatGameObjectList.Add(gameObject);
+	}
+
+	// 削除する必要するのオブジェクト削除
+	private void RemoveTemporaryObjects() {
+		if (null != temporaryInitiatGameObjectList) {
+			foreach(GameObject gameObject in temporaryInitiatGameObjectList) {
+				Destroy(gameObject);
+			}
+		}
+	}
+
+	// Stageごとに初期化する前にObjectを完全に削除する
+	public void ClearEveryTemporayObjectsFromGameScene() {
+		RemoveTemporaryObjects();
+		GameObject[] destroyLineCharaList = GameObject.FindGameObjectsWithTag("LineChara");
+		foreach(GameObject gameObject in destroyLineCharaList) {
+			Destroy(gameObject);
+		}
+	}
+
+	// Showing actives status
+	public void VisibilityEveryTemporayObjectsFromGameScene(bool _visible) {
+		if (null != temporaryInitiatGameObjectList) {
+			foreach(GameObject gameObject in temporaryInitiatGameObjectList) {
+				if (null != gameObject) {
+					gameObject.gameObject.SetActive(_visible);
+				}
+			}
+		}
+		GameObject[] lineCharaList = GameObject.FindGameObjectsWithTag("LineChara");
+		foreach(GameObject gameObject in lineCharaList) {
+			gameObject.gameObject.SetActive(_visible);
+		}
+	}
+
+	// Initializing game managers.
+	void Start () {
+		// find Panel with tags
+		gameSurface = GameObject.FindGameObjectWithTag("GamePanel");
+		// find evulationBar with tags
+		evulationBar = GameObject.FindGameObjectWithTag("TAG_STAR_BAR_HANDLER");
+		// Find rain perfeb prefebn
+		rainPrefeb2d = GameObject.FindGameObjectWithTag("stage_water_tags");
+		if(rainPrefeb2d) {
+			foreach(AudioSource audios in rainPrefeb2d.GetComponents<AudioSource>())
+			{
+				audios.enabled = false;
+			}
+			AddTemporayObjects(rainPrefeb2d);
+		}
+		// Loading stage information
+		LoadStageInformation();
+	}
+
+	// Initializig stage object information to csv
+	public void LoadStageInformation() {
+		// load file from the local
+		Dictionary<int, List<String[]>>	stageInformations = SingletonMonoBehaviour<CommonObjectManager>.Instance.LoadDataCSV(string.Concat("Game/Stage/AllStages/stage", SingletonMonoBehaviour<CommonObjectManager>.Instance.GetIntFromPref("CURRENT_STAGE")));
+		mapReceivingList (stageInformations);
+		ViewOnCreate();
+	}
+
+	// Gameまで必要するObjectをLocalから取り出す
+	public GameObject InstantiateGameObjectFromPrefeb(string prefebPath) {
+		GameObject bars = GameObject.Instantiate(Resources.Load(prefebPath)) as GameObject;
+		AddTemporayObjects(bars);
+		return bars;
+	}
+
+	// Gameまで必要するObjectをLocalから取り出す
+	public GameObject InstantiateGameObjectFromPrefebWithoutStore(string prefebPath) {
+		GameObject bars = GameObject.Instantiate(Resources.Load(prefebPath)) as GameObject;
+		return bars;
+	}
+
+	// 地図のInformationをlistで保存する
+	void mapReceivingList(Dictionary<int, List<String[]>> _stageInformations) {
+		mapList = new List<StageInformation>();
+
+		if (_stageInformations != null && _stageInformations.Count > 0) {
+			for (int tIndex = 0; tIndex < _stageInformations.Count; tIndex++) {
+				// CSVだから、その一列のDataを取得する
+				List<String[]> stageInformation = _stageInformations.ElementAt(tIndex).Value;
+				//сSV file area data check
+				if (stageInformation.Count > 0) {
+					String[] data = stageInformation[0];
+					if (string.IsNullOrEmpty(data[0])) continue;
+					StageInformation temporay = new StageInformation();
+					temporay.assetType = (ENUM_ASSET_TYPE) Int32.Parse(data[1]);
+					temporay.assetSubType = (ENUM_ENEMY_SUB_TYPE) Int32.Parse(data[2]);
+					temporay.xCoordinate = float.Parse(data[3]);
+					temporay.yCoordinate = float.Parse(data[4]);
+					temporay.zCoordinate = float.Parse(data[5]);
+					temporay.speed = float.Parse(data[6]);
+					temporay.shootSpeed = float.Parse(data[7]);
+					temporay.shootInterval = float.Parse(data[8]);
+					String tempValue = data[9];
+					temporay.anyConstantValue = float.Parse((tempValue.Length > 0) ? tempValue : "5");
+					mapList.Add (temporay);
+				}
+			}
+		}
+	}
+
+	// get classified object From Prefeb
+	void ViewOnCreate() {
+		foreach(StageInformation temporay in mapList) {
+			GameObject newGameObject = LoadClassifiedPrefab (temporay);
+			// ※ Caution ※ must be same with Gamepanal otherwise there will be no mapping reflect
+			if (newGameObject != null) {
+				newGameObject.transform.SetParent (gameSurface.transform, false);
+				newGameObject.transform.localPosition = new Vector3 (temporay.xCoordinate, temporay.yCoordinate, temporay.zCoordinate);
+			}
+		}
+	}
+
+	// initiating obejct with some classified case. default value is null
+	GameObject LoadClassifiedPrefab(StageInformation stageInformation) {
+		GameObject newGameObject = null;
+		switch (stageInformation.assetType) {
+		case ENUM_ASSET_TYPE.PLAYER:
+			newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Player/Player");
+			SingletonMonoBehaviour<LineCreator>.Instance.UpdatePlayer(stageInformation.speed.Equals(0f) ? 5.0f : stageInformation.speed,  stageInformation.anyConstantValue.Equals(0f) ? 0.25f : stageInformation.anyConstantValue);
+			SingletonMonoBehaviour<GameEventManager>.Instance.UpdateTagsVariable();
+			break;
+		case ENUM_ASSET_TYPE.GOAL:
+			newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Goal/Goal");
+			break;
+		case ENUM_ASSET_TYPE.ENEMY:
+			switch (stageInformation.assetSubType) {
+			case ENUM_ENEMY_SUB_TYPE.NORMAL:
+				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/Normal");
+				break;
+			case ENUM_ENEMY_SUB_TYPE.FIRE:
+				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/Fire");
+				newGameObject.GetComponent<FireShooter>().csvSpeed = stageInformation.speed;
+				newGameObject.GetComponent<FireShooter>().csvShootsSpeed = stageInformation.shootSpeed;
+				newGameObject.GetComponent<FireShooter>().startTimeBtwShoots = stageInformation.shootInterval;
+				break;
+			case ENUM_ENEMY_SUB_TYPE.GHOST:
+				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/Ghost");
+				newGameObject.GetComponent<GhostShooter>().csvSpeed = stageInformation.speed;
+				newGameObject.GetComponent<GhostShooter>().csvShootsSpeed = stageInformation.shootSpeed;
+				newGameObject.GetComponent<GhostShooter>().startTimeBtwShoots = stageInformation.shootInterval;
+				break;
+			case ENUM_ENEMY_SUB_TYPE.EATER:
+				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/Eater");
+				newGameObject.GetComponent<EaterShooter>().csvSpeed = stageInformation.speed;
+				newGameObject.GetComponent<EaterShooter>().csvShootsSpeed = stageInformation.shootSpeed;
+				newGameObject.GetComponent<EaterShooter>().startTimeBtwShoots = stageInformation.shootInterval;
+				break;
+			case ENUM_ENEMY_SUB_TYPE.WATER:
+				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/WATER");
+				newGameObject.GetComponent<WaterShooter>().csvSpeed = stageInformation.speed;
+				newGameObject.GetComponent<WaterShooter>().csvShootsSpeed = stageInformation.shootSpeed;
+				newGameObject.GetComponent<WaterShooter>().startTimeBtwShoots = stageInformation.shootInterval;
+				break;
+			case ENUM_ENEMY_SUB_TYPE.WIND:
+				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/WIND");
+				newGameObject.GetComponent<WindShooter>().csvSpeed = stageInformation.speed;
+				newGameObject.GetComponent<WindShooter>().csvShootsSpeed = stageInformation.shootSpeed;
+				newGameObject.GetComponent<WindShooter>().startTimeBtwShoots = stageInformation.shootInterval;
+				break;
+			case ENUM_ENEMY_SUB_TYPE.WATER_DROP:
+				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/WaterDroper");
+				newGameObject.GetComponent<WaterShooter>().csvSpeed = stageInformation.speed;
+				newGameObject.GetComponent<WaterShooter>().csvShootsSpeed = stageInformation.shootSpeed;
+				newGameObject.GetComponent<WaterShooter>().startTimeBtwShoots = stageInformation.shootInterval;
+				break;
+			}
+			break;
+		case ENUM_ASSET_TYPE.STAGE_MATERIAL:
+			if (stageInformation.assetSubType == ENUM_ENEMY_SUB_TYPE.HORIZONTAL_BAR) {
+				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/WaterDrop/FloorHorizontal");
+			}
+			else if (stageInformation.assetSubType == ENUM_ENEMY_SUB_TYPE.VERTICAL_BAR) {
+				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/WaterDrop/FloorVertical");
+			}
+			break;
+		case ENUM_ASSET_TYPE.OTHERS:
+			if (stageInformation.assetSubType == ENUM_ENEMY_SUB_TYPE.EVOLUTION) { 
+				if (null != evulationBar) {
+					evulationBar.GetComponent<StarProgressBarHandler>().csvEve = stageInformation.anyConstantValue;
+				}
+			} 
+			else if (stageInformation.assetSubType == ENUM_ENEMY_SUB_TYPE.COUNTDOWN_TIMER) {
+				if (null != SingletonMonoBehaviour<LineCreator>.Instance) {
+					SingletonMonoBehaviour<LineCreator>.Instance.UpdateInactivityMaxValue(stageInformation.anyConstantValue);
+				}
+			} 
+			else if (stageInformation.assetSubType == ENUM_ENEMY_SUB_TYPE.STAGE_WATER) {
+				if (null != rainPrefeb2d) {
+					rainPrefeb2d.GetComponent<DigitalRuby.RainMaker.RainScript2D>().RainIntensity = stageInformation.anyConstantValue;
+				}
+			}
+			break;
+		default:
+			break;
+		}
+		return newGameObject;
+	}
+}
