@@ -191,7 +191,7 @@ public class CategoryPageEnviroment : SingletonMonoBehaviour<CategoryPageEnvirom
         string[] buttonData = buttonObj.name.Split(ConstantsManager.CATEGORY_HEAD_SEPARATOR);
         string imageName = buttonData[0];
         string imageIndex = buttonData[2];
-        OpenShop(imageIndex, imageName, ConstantsManager.COLLECTION_FACE_PREF, ConstantsManager.FACE_ARRAY_SIZE, buttonObj, (int)ENUM_CATEGORY_TYPE.FACE);
+        OpenShop(imageIndex, imageName, CommonObjectManager.PLAYER_PREF_KEY.CHARA_FACE, CommonObjectManager.Category_Resource_Size.CHARA_FACE, buttonObj, (int)ENUM_CATEGORY_TYPE.FACE);
     }
 
     //------Hair panel---------
@@ -204,7 +204,7 @@ public class CategoryPageEnviroment : SingletonMonoBehaviour<CategoryPageEnvirom
         string[] buttonData = buttonObj.name.Split(ConstantsManager.CATEGORY_HEAD_SEPARATOR);
         string imageName = buttonData[0];
         string imageIndex = buttonData[2];
-        OpenShop(imageIndex, imageName, ConstantsManager.COLLECTION_HAIR_PREF, ConstantsManager.HAIR_ARRAY_SIZE, buttonObj, (int)ENUM_CATEGORY_TYPE.HAIR);
+        OpenShop(imageIndex, imageName, CommonObjectManager.PLAYER_PREF_KEY.CHARA_HAIR, CommonObjectManager.Category_Resource_Size.CHARA_HAIR, buttonObj, (int)ENUM_CATEGORY_TYPE.HAIR);
     }
 
     //------Wear panel---------
@@ -217,7 +217,7 @@ public class CategoryPageEnviroment : SingletonMonoBehaviour<CategoryPageEnvirom
         string[] buttonData = buttonObj.name.Split(ConstantsManager.CATEGORY_HEAD_SEPARATOR);
         string imageName = buttonData[0];
         string imageIndex = buttonData[2];
-        OpenShop(imageIndex, imageName, ConstantsManager.COLLECTION_BODY_PREF, ConstantsManager.BODY_ARRAY_SIZE, buttonObj, (int)ENUM_CATEGORY_TYPE.WEAR);
+        OpenShop(imageIndex, imageName, CommonObjectManager.PLAYER_PREF_KEY.CHARA_BODY, CommonObjectManager.Category_Resource_Size.CHARA_BODY, buttonObj, (int)ENUM_CATEGORY_TYPE.WEAR);
     }
 
     void OpenShop(string imageIndex, string imageName, string key, int arraySize, GameObject buttonObj, int track)

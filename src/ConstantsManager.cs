@@ -111,6 +111,9 @@ public static class ConstantsManager {
 	public const string TAG_Start_Button = "start_button_tags";
 	public const string TAG_Stage_Water = "stage_water_tags";
 
+	/*Costume list item name: image, type and list index*/
+	public const char CATEGORY_HEAD_SEPARATOR = '-';
+
 	/*IAP and Premiums*/
 	public const string GIFT_ID_YOYAKU_TOP10 = "GIFT_CODE_PLACEHOLDER";
 	public const int GIFT_COIN_YOYAKU_TOP10 = 5000;

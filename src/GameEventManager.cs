@@ -88,7 +88,7 @@ public class GameEventManager : SingletonMonoBehaviour<GameEventManager>
         if (GetTutorialRunning() == ConstantsManager.GAME_TUTORIAL_STATE.NULL)
         {
             SingletonMonoBehaviour<PurchaseManager>.Instance.RemovePurchase();
-            SingletonMonoBehaviour<SceneHandler>.instance.SceneChange("StartPage");
+            SingletonMonoBehaviour<SceneHandler>.Instance.SceneChange("StartPage");
         }
     }
 
@@ -98,7 +98,7 @@ public class GameEventManager : SingletonMonoBehaviour<GameEventManager>
         if (GetTutorialRunning() == ConstantsManager.GAME_TUTORIAL_STATE.NULL)
         {
             SingletonMonoBehaviour<PurchaseManager>.Instance.RemovePurchase();
-            SingletonMonoBehaviour<SceneHandler>.instance.SceneChange("LineRiderGame");
+            SingletonMonoBehaviour<SceneHandler>.Instance.SceneChange("LineRiderGame");
         }
     }
 

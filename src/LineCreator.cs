@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms;
 using UniRx;
 
 public class LineCreator : SingletonMonoBehaviour<LineCreator>

@@ -29,6 +29,7 @@ public class StageEnvironment : SingletonMonoBehaviour<StageEnvironment>
 
     void Start()
     {
+        LoadParentStageCSV();
         SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitch(false, null, null);
         SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitch(true, GoToHomePage, "Stage");
         SingletonMonoBehaviour<HeaderPanel>.Instance.ShowHeaderCoins(false);
