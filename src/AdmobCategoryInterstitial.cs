@@ -1,0 +1,5 @@
+public class AdmobCategoryInterstitial : AdmobInterstitial<AdmobCategoryInterstitial> {
+	protected override string AdUnitId {
+		get { return ConstantsManager.adCategoryInterstitialId; }
+	}
+}

@@ -1,0 +1,5 @@
+public class EaterShooter : EnemyShooter {
+	protected override string ShotPath {
+		get { return ConstantsManager.GamePrefab.SHOOTEAT; }
+	}
+}

@@ -1,0 +1,5 @@
+public class FireShooter : EnemyShooter {
+	protected override string ShotPath {
+		get { return ConstantsManager.GamePrefab.SHOOTFIRE; }
+	}
+}

@@ -1,0 +1,5 @@
+public class WaterShooter : EnemyShooter {
+	protected override string ShotPath {
+		get { return ConstantsManager.GamePrefab.SHOOTWATER; }
+	}
+}
