@@ -20,6 +20,10 @@ public class HeaderPanel : SingletonMonoBehaviour<HeaderPanel> {
 	[SerializeField]
 	public Text _headerTitle;
 
+	void Start () {
+		ShowHeaderCoins (false);
+	}
+
 	public void BackButtonSwitch(bool isOn, UnityAction ActEvent = null, string title = null){
 		if (isOn) {
 			_backButton.GetComponent<Button> ().onClick.AddListener(ActEvent);

@@ -33,11 +33,11 @@ public class SettingEnvironment : SingletonMonoBehaviour<SettingEnvironment>
         
         SingletonMonoBehaviour<PurchaseManager>.Instance.OnPurchaseFailedEvent += OnPurchaseFailedEvent;
         SingletonMonoBehaviour<PurchaseManager>.Instance.OnPurchaseSuccessEvent += OnPurchaseSuccessEvent;
-        SingletonMonoBehaviour<PurchaseManager>.Instance.RestorePurchases();
         if(restoreButton != null)
         {
             restoreButton.transform.GetChild(0).gameObject.SetActive(true);
         }
+        SingletonMonoBehaviour<PurchaseManager>.Instance.RestorePurchases();
     }
 
     public void RemoveADS()
@@ -62,7 +62,7 @@ public class SettingEnvironment : SingletonMonoBehaviour<SettingEnvironment>
         {
             return;
         }
-        Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_APP_ID");
+        Application.OpenURL(ConstantsManager.appUrl);
     }
 
     void RestoreButton()
