@@ -13,7 +13,7 @@ public static class Host
 	// A tap takes a quarter of a second, the time a finger needs before the next one.
 	const float TapSeconds = 0.25f;
 
-	class CommandError : Exception
+	public class CommandError : Exception
 	{
 		public CommandError (string message) : base (message) {
 		}
@@ -93,7 +93,7 @@ public static class Host
 	}
 
 	// PATH names objects from a scene root down, '/' between names.
-	static GameObject Find (string path) {
+	public static GameObject Find (string path) {
 		string[] names = path.Split (new[] { '/' }, 2);
 		foreach (GameObject root in SceneManager.GetActiveScene ().GetRootGameObjects ().Where (r => r.name == names [0])) {
 			Transform found = names.Length == 1 ? root.transform : root.transform.Find (names [1]);
