@@ -52,13 +52,26 @@ public abstract class GameTest : IDisposable
 		Do ("click Canvas/Footer/Stage\nwait 1\nclick Canvas/Groups/" + (n - 1) / 10 + "\nclick Canvas/Details/Content/" + n + "\nwait 1");
 	}
 
-	// A line from the player downwards, of about `length` world units, then Start.
-	protected void DrawAndStart (float length) {
+	// A line from the player downwards, of about `length` world units.
+	protected void Draw (float length) {
 		Do ("down 300 1300");
 		for (float drawn = 0.5f; drawn <= length; drawn += 0.5f) {
 			Do ("move 300 " + (1300 - drawn * 100));
 		}
-		Do ("up 300 1000\nclick Canvas/Start");
+		Do ("up 300 1000");
+	}
+
+	protected void DrawAndStart (float length) {
+		Draw (length);
+		Do ("click Canvas/Start");
+	}
+
+	// Waits, a tenth of a second at a time, until the object shows the text.
+	protected void WaitFor (string path, string text) {
+		for (int i = 0; i < 200 && Do ("text " + path) != text; i++) {
+			Do ("wait 0.1");
+		}
+		Assert.Equal (text, Do ("text " + path));
 	}
 
 	protected void ReachGoal () {
