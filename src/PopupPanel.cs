@@ -39,6 +39,7 @@ public class PopupPanel : SingletonMonoBehaviour<PopupPanel>
         this.gameObject.transform.GetChild(1).gameObject.SetActive(true);
         this.gameObject.transform.GetChild(1).GetChild(1).GetComponent<Text>().text = message;
         this.gameObject.transform.GetChild(1).GetChild(4).GetChild(0).GetComponent<Button>().onClick.AddListener(ConfirmationCancel);
+        this.gameObject.transform.GetChild(1).GetChild(4).GetChild(1).GetComponent<Button>().onClick.RemoveAllListeners();
         this.gameObject.transform.GetChild(1).GetChild(4).GetChild(1).GetComponent<Button>().onClick.AddListener(SendButtonAction);
 
         _actionCallback = null;

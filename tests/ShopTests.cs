@@ -98,6 +98,7 @@ public class ShopTests : GameTest
 	public void TheRightGiftCodeGivesCoinsAndAWrongOrEmptyOneSaysSo () {
 		Do ("click Canvas/Gift\nclick Canvas/Popup/Gift/Buttons/Send");
 		Assert.Equal (ConstantsManager.POPUP_Message.OnGiftFailure, Do ("text Canvas/Popup/Gift/Error"));
+		Do ("click Canvas/Popup/Gift/Buttons/Cancel\nclick Canvas/Gift");
 		Do ("text Canvas/Popup/Gift/Code 12345\nclick Canvas/Popup/Gift/Buttons/Send");
 		Assert.Equal (ConstantsManager.POPUP_Message.OnGiftFailure, Do ("text Canvas/Popup/Gift/Error"));
 		Assert.Equal (0, Pref ("CURRENT_COINS"));
