@@ -43,7 +43,11 @@ public class StageTests : GameTest
 	public void AClearPaysCoinsByStarsAndSavesProgress () {
 		PlayStage (2);
 		DrawAndStart (2f);
-		ReachGoal ();
+		Do ("touch Canvas/GamePanel/Player(Clone) Canvas/GamePanel/Goal(Clone)\nwait 0.6");
+		Transform panel = Find ("Canvas/GamePanel").transform;
+		Assert.Contains ("30", Enumerable.Range (0, panel.childCount).Select (i => panel.GetChild (i))
+			.Where (t => t.name == "FlyCoin(Clone)" && t.GetChild (0).gameObject.activeSelf).Select (t => EngineHost.Describe (t.GetChild (0).gameObject)));
+		Do ("wait 4.4");
 		Assert.Equal ("30", Do ("text Canvas/Header/Coins/Value"));
 		Assert.Equal ("Stage 2", Do ("text Canvas/Result/Title"));
 		Assert.Equal (Vector3.one, Find ("Canvas/Result").transform.localScale);
