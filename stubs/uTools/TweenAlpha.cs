@@ -1,6 +1,5 @@
 // Stand-in for uTools (tween scripts): TweenAlpha, fades the colour of a Graphic (else a SpriteRenderer) on the object.
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace uTools {
 	public class TweenAlpha : Tweener {
@@ -8,20 +7,9 @@ namespace uTools {
 		public float to;
 
 		protected override void Sample (float t) {
-			float alpha = Mathf.Lerp (from, to, t);
-			Graphic graphic = GetComponent<Graphic> ();
-			if (graphic != null) {
-				Color color = graphic.color;
-				color.a = alpha;
-				graphic.color = color;
-				return;
-			}
-			SpriteRenderer sprite = GetComponent<SpriteRenderer> ();
-			if (sprite != null) {
-				Color color = sprite.color;
-				color.a = alpha;
-				sprite.color = color;
-			}
+			Color faded = color;
+			faded.a = Mathf.Lerp (from, to, t);
+			color = faded;
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for uTools (tween scripts): the base of every tween, its delay, ease, style and onFinished.
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace uTools {
 	public enum EaseType {
@@ -79,6 +80,24 @@ namespace uTools {
 				return t * t * ((s + 1f) * t + s) + 1f;
 			}
 			return t;
+		}
+
+		// the colour of the Graphic on the object, else of its SpriteRenderer
+		protected Color color {
+			get {
+				Graphic graphic = GetComponent<Graphic> ();
+				SpriteRenderer sprite = GetComponent<SpriteRenderer> ();
+				return graphic != null ? graphic.color : sprite != null ? sprite.color : Color.white;
+			}
+			set {
+				Graphic graphic = GetComponent<Graphic> ();
+				SpriteRenderer sprite = GetComponent<SpriteRenderer> ();
+				if (graphic != null) {
+					graphic.color = value;
+				} else if (sprite != null) {
+					sprite.color = value;
+				}
+			}
 		}
 
 		// t is the eased factor: 0 at from, 1 at to (EaseOutBack overshoots a little)
