@@ -31,17 +31,14 @@ namespace GoogleMobileAds.Api {
 	}
 
 	public enum AdPosition {
-		Top,
 		Bottom,
 		Center
 	}
 
 	public class Reward : EventArgs {
-		public string Type { get; set; }
 		public double Amount { get; set; }
 	}
 
 	public class AdFailedToLoadEventArgs : EventArgs {
-		public string Message { get; set; }
 	}
 }

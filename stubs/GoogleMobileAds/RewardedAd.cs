@@ -15,7 +15,7 @@ namespace GoogleMobileAds.Api {
 
 		protected override void Shown () {
 			if (OnUserEarnedReward != null)
-				OnUserEarnedReward (this, new Reward { Type = "coins", Amount = 1 });
+				OnUserEarnedReward (this, new Reward { Amount = 1 });
 			if (OnAdClosed != null)
 				OnAdClosed (this, EventArgs.Empty);
 		}

@@ -6,8 +6,7 @@ namespace UnityEngine.Purchasing {
 	}
 
 	public enum PurchaseProcessingResult {
-		Complete,
-		Pending
+		Complete
 	}
 
 	public enum PurchaseFailureReason {
@@ -16,16 +15,13 @@ namespace UnityEngine.Purchasing {
 	}
 
 	public enum InitializationFailureReason {
-		PurchasingUnavailable
 	}
 
 	public class ProductDefinition {
 		public string id { get; private set; }
-		public ProductType type { get; private set; }
 
-		internal ProductDefinition (string id, ProductType type) {
+		internal ProductDefinition (string id) {
 			this.id = id;
-			this.type = type;
 		}
 	}
 

@@ -14,7 +14,7 @@ namespace UnityEngine.Purchasing {
 			});
 		}
 
-		// For tests only: the next purchase of a known product is paid and goes to ProcessPurchase, once.
+		// For tests only: the next purchase of a known product is paid and goes to ProcessPurchase, once; a reset of the engine forgets it.
 		public static void ApproveNextPurchase () {
 			approveNext = true;
 		}
@@ -32,7 +32,7 @@ namespace UnityEngine.Purchasing {
 		public void InitiatePurchase (string productId) {
 			Product product = products.Find (p => p.definition.id == productId);
 			if (product == null) {
-				Product unknown = new Product (new ProductDefinition (productId, ProductType.Consumable));
+				Product unknown = new Product (new ProductDefinition (productId));
 				Engine.Later (() => listener.OnPurchaseFailed (unknown, PurchaseFailureReason.ProductUnavailable));
 				return;
 			}

@@ -3,15 +3,13 @@ using System.Collections.Generic;
 
 namespace Spine {
 	public class TrackEntry {
-		public string AnimationName { get; private set; }
 		public float TrackTime { get; internal set; }
 
 		internal readonly bool loop;
 		internal int laps;
 		internal bool done;
 
-		internal TrackEntry (string animationName, bool loop) {
-			AnimationName = animationName;
+		internal TrackEntry (bool loop) {
 			this.loop = loop;
 		}
 	}
@@ -27,7 +25,7 @@ namespace Spine {
 		readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry> ();
 
 		public TrackEntry SetAnimation (int trackIndex, string animationName, bool loop) {
-			TrackEntry entry = new TrackEntry (animationName, loop);
+			TrackEntry entry = new TrackEntry (loop);
 			tracks[trackIndex] = entry;
 			return entry;
 		}

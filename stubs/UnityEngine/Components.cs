@@ -91,7 +91,7 @@ namespace UnityEngine
 
 	public enum ForceMode2D
 	{
-		Force, Impulse
+		Impulse
 	}
 
 	public class Rigidbody2D : Component
@@ -103,7 +103,7 @@ namespace UnityEngine
 		public Vector2 velocity;
 
 		public void AddForce (Vector2 force, ForceMode2D mode) {
-			velocity = velocity + force * ((mode == ForceMode2D.Impulse ? 1f : Time.deltaTime) / mass);
+			velocity = velocity + force * (1f / mass);
 		}
 	}
 

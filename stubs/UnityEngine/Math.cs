@@ -32,10 +32,6 @@ namespace UnityEngine
 		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0f); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
-
-		public override string ToString () {
-			return string.Format (System.Globalization.CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##})", x, y);
-		}
 	}
 
 	public struct Vector3
@@ -50,7 +46,6 @@ namespace UnityEngine
 
 		public static Vector3 zero { get { return new Vector3 (0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3 (1f, 1f, 1f); } }
-		public static Vector3 up { get { return new Vector3 (0f, 1f, 0f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 		public Vector3 normalized { get { return Normalize (this); } }
@@ -68,26 +63,10 @@ namespace UnityEngine
 			return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z);
 		}
 
-		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) {
-			return a + (b - a) * t;
-		}
-
-		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta) {
-			Vector3 offset = target - current;
-			float distance = offset.magnitude;
-			return distance <= maxDistanceDelta || distance == 0f ? target : current + offset * (maxDistanceDelta / distance);
-		}
-
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator * (float d, Vector3 a) { return a * d; }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
-
-		public override string ToString () {
-			return string.Format (System.Globalization.CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
-		}
 	}
 
 	public struct Color
@@ -103,8 +82,6 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color (1f, 1f, 1f, 1f); } }
 		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color black { get { return new Color (0f, 0f, 0f, 1f); } }
-		public static Color clear { get { return new Color (0f, 0f, 0f, 0f); } }
 
 		public static Color Lerp (Color from, Color to, float t) {
 			return new Color (from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
@@ -120,7 +97,6 @@ namespace UnityEngine
 		public static float Floor (float f) { return (float)Math.Floor (f); }
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
 		public static float Abs (float f) { return Math.Abs (f); }
-		public static float Min (float a, float b) { return Math.Min (a, b); }
 		public static int Min (int a, int b) { return Math.Min (a, b); }
 		public static float Max (float a, float b) { return Math.Max (a, b); }
 		public static float Sin (float f) { return (float)Math.Sin (f); }

@@ -55,10 +55,6 @@ namespace UnityEngine
 		public static Object FindObjectOfType (Type type) {
 			return Engine.ActiveObjects ().SelectMany (go => go.components).FirstOrDefault (c => type.IsInstanceOfType (c));
 		}
-
-		public static T FindObjectOfType<T> () where T : Object {
-			return (T)FindObjectOfType (typeof(T));
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -193,10 +189,6 @@ namespace UnityEngine
 
 		public void CancelInvoke () {
 			Engine.invokes.RemoveAll (i => i.owner == this);
-		}
-
-		public void CancelInvoke (string methodName) {
-			Engine.invokes.RemoveAll (i => i.owner == this && i.method == methodName);
 		}
 
 		public Coroutine StartCoroutine (IEnumerator routine) {

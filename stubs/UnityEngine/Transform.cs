@@ -31,10 +31,6 @@ namespace UnityEngine
 			return found;
 		}
 
-		public void SetParent (Transform newParent) {
-			SetParent (newParent, true);
-		}
-
 		public void SetParent (Transform newParent, bool worldPositionStays) {
 			Vector3 world = position;
 			if (parentTransform != null) {

@@ -12,7 +12,6 @@ namespace uTools {
 	public abstract class Tweener : MonoBehaviour {
 		public enum Style {
 			Once,
-			Loop,
 			PingPong
 		}
 
@@ -60,9 +59,6 @@ namespace uTools {
 					onFinished.Invoke ();
 					return;
 				}
-			} else if (style == Style.Loop) {
-				if (factor > 1f || factor < 0f)
-					factor -= Mathf.Floor (factor);
 			} else if (factor > 1f) {
 				factor = Mathf.Clamp01 (2f - factor);
 				forward = false;
