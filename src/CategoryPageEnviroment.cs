@@ -264,6 +264,7 @@ public class CategoryPageEnviroment : SingletonMonoBehaviour<CategoryPageEnvirom
                 }
                 else
                 {
+                    SingletonMonoBehaviour<CommonObjectManager>.Instance.SetCoinShopBackButtonActivity(ConstantsManager.PAGE_PREVIOUS_NAVIGTION.PAGE_COSTUME);
                     SingletonMonoBehaviour<SceneHandler>.Instance.GoToShopScene();
                 }
             }

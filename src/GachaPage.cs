@@ -29,16 +29,16 @@ public class GachaPage : SingletonMonoBehaviour<GachaPage>, IPointerDownHandler 
 	void UpdateAnimationName () {
 		if (ShowGacha) {
 			animations = "gacha";
-			coins = ConstantsManager.GACHA_LIST [UnityEngine.Random.Range (0, ConstantsManager.GACHA_LIST.Length - 1)];
+			coins = ConstantsManager.GACHA_LIST [UnityEngine.Random.Range (0, ConstantsManager.GACHA_LIST.Length)];
 		} else {
-			int tAnimaiton = UnityEngine.Random.Range(0, ConstantsManager.ROULETTE_ANIMATION.Length - 1);
+			int tAnimaiton = UnityEngine.Random.Range(0, ConstantsManager.ROULETTE_ANIMATION.Length);
 			animations = ConstantsManager.ROULETTE_ANIMATION[tAnimaiton];
 			string[] array = animations.Split ("_" [0]);
 			if (array.Length > 0) {
 				string tTemporayCoinValue = array [array.Length - 1];
 				coins = Int32.Parse (tTemporayCoinValue);
 			} else {
-				coins = ConstantsManager.GACHA_LIST [UnityEngine.Random.Range (0, ConstantsManager.GACHA_LIST.Length - 1)];
+				coins = ConstantsManager.GACHA_LIST [UnityEngine.Random.Range (0, ConstantsManager.GACHA_LIST.Length)];
 			}
 		}
 	}
@@ -123,6 +123,7 @@ public class GachaPage : SingletonMonoBehaviour<GachaPage>, IPointerDownHandler 
 
 	//スピンボタンクリック
 	void	Spin() {
+		_spinbutton.SetActive (false);
 		if (skeletonGraphic != null) {
 			skeletonGraphic.freeze = false;
 			skeletonGraphic.AnimationState.Complete += delegate(TrackEntry a) {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -37,6 +38,7 @@ public class GameModelManager : SingletonMonoBehaviour<GameModelManager> {
 			foreach(GameObject gameObject in temporaryInitiatGameObjectList) {
 				Destroy(gameObject);
 			}
+			temporaryInitiatGameObjectList.Clear();
 		}
 	}
 
@@ -119,14 +121,14 @@ public class GameModelManager : SingletonMonoBehaviour<GameModelManager> {
 					StageInformation temporay = new StageInformation();
 					temporay.assetType = (ENUM_ASSET_TYPE) Int32.Parse(data[1]);
 					temporay.assetSubType = (ENUM_ENEMY_SUB_TYPE) Int32.Parse(data[2]);
-					temporay.xCoordinate = float.Parse(data[3]);
-					temporay.yCoordinate = float.Parse(data[4]);
-					temporay.zCoordinate = float.Parse(data[5]);
-					temporay.speed = float.Parse(data[6]);
-					temporay.shootSpeed = float.Parse(data[7]);
-					temporay.shootInterval = float.Parse(data[8]);
+					temporay.xCoordinate = float.Parse(data[3], CultureInfo.InvariantCulture);
+					temporay.yCoordinate = float.Parse(data[4], CultureInfo.InvariantCulture);
+					temporay.zCoordinate = float.Parse(data[5], CultureInfo.InvariantCulture);
+					temporay.speed = float.Parse(data[6], CultureInfo.InvariantCulture);
+					temporay.shootSpeed = float.Parse(data[7], CultureInfo.InvariantCulture);
+					temporay.shootInterval = float.Parse(data[8], CultureInfo.InvariantCulture);
 					String tempValue = data[9];
-					temporay.anyConstantValue = float.Parse((tempValue.Length > 0) ? tempValue : "5");
+					temporay.anyConstantValue = float.Parse((tempValue.Length > 0) ? tempValue : "5", CultureInfo.InvariantCulture);
 					mapList.Add (temporay);
 				}
 			}

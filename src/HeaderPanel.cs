@@ -54,7 +54,7 @@ public class HeaderPanel : SingletonMonoBehaviour<HeaderPanel> {
 
 	public void CoinButtonSwitch(bool isOn, UnityAction ActEvent = null, string coinCount = null){
 		if (coinCount != null && _coinButton != null) {
-			_coinButton.gameObject.transform.GetChild (1).GetComponent<Text>().text = string.Format("{0:#,#}", coinCount);
+			_coinButton.gameObject.transform.GetChild (1).GetComponent<Text>().text = string.Format("{0:#,#}", int.Parse(coinCount));
 		}
 		if (isOn) {
 			_coinButton.GetComponent<Button> ().onClick.AddListener(ActEvent);

@@ -13,7 +13,10 @@ public class PopupPanel : SingletonMonoBehaviour<PopupPanel>
     {
         this.gameObject.transform.GetChild(0).gameObject.SetActive(true);
         this.gameObject.transform.GetChild(1).gameObject.SetActive(false);
+        this.gameObject.transform.GetChild(2).gameObject.SetActive(false);
+        this.gameObject.transform.GetChild(3).gameObject.SetActive(false);
         this.gameObject.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = message;
+        this.gameObject.transform.GetChild(0).GetChild(1).GetComponent<Button>().onClick.RemoveAllListeners();
         this.gameObject.transform.GetChild(0).GetChild(1).GetComponent<Button>().onClick.AddListener(OkButtonAction);
         Show();
     }
@@ -25,7 +28,9 @@ public class PopupPanel : SingletonMonoBehaviour<PopupPanel>
         this.gameObject.transform.GetChild(2).gameObject.SetActive(false);
         this.gameObject.transform.GetChild(3).gameObject.SetActive(true);
         this.gameObject.transform.GetChild(3).GetChild(1).GetComponent<Text>().text = message;
+        this.gameObject.transform.GetChild(3).GetChild(2).GetChild(0).GetComponent<Button>().onClick.RemoveAllListeners();
         this.gameObject.transform.GetChild(3).GetChild(2).GetChild(0).GetComponent<Button>().onClick.AddListener(ConfirmationCancel);
+        this.gameObject.transform.GetChild(3).GetChild(2).GetChild(1).GetComponent<Button>().onClick.RemoveAllListeners();
         this.gameObject.transform.GetChild(3).GetChild(2).GetChild(1).GetComponent<Button>().onClick.AddListener(ConfirmationOk);
 
         _actionCallback = null;
@@ -38,6 +43,7 @@ public class PopupPanel : SingletonMonoBehaviour<PopupPanel>
         this.gameObject.transform.GetChild(0).gameObject.SetActive(false);
         this.gameObject.transform.GetChild(1).gameObject.SetActive(true);
         this.gameObject.transform.GetChild(1).GetChild(1).GetComponent<Text>().text = message;
+        this.gameObject.transform.GetChild(1).GetChild(4).GetChild(0).GetComponent<Button>().onClick.RemoveAllListeners();
         this.gameObject.transform.GetChild(1).GetChild(4).GetChild(0).GetComponent<Button>().onClick.AddListener(ConfirmationCancel);
         this.gameObject.transform.GetChild(1).GetChild(4).GetChild(1).GetComponent<Button>().onClick.RemoveAllListeners();
         this.gameObject.transform.GetChild(1).GetChild(4).GetChild(1).GetComponent<Button>().onClick.AddListener(SendButtonAction);
@@ -105,10 +111,13 @@ public class PopupPanel : SingletonMonoBehaviour<PopupPanel>
         Resultpanelobject.transform.GetChild(1).GetComponent<Text>().text = (coins).ToString();
         Resultpanelobject.transform.GetChild(0).GetComponent<Spine.Unity.SkeletonGraphic>().enabled = true;
         Resultpanelobject.transform.GetChild(0).GetComponent<Spine.Unity.SkeletonGraphic>().freeze = false;
-        Resultpanelobject.transform.GetChild(0).GetComponent<Spine.Unity.SkeletonGraphic>().AnimationState.Complete += delegate (Spine.TrackEntry trackEntry)
-        {
-            ResultPanelClose();
-        };
+        Resultpanelobject.transform.GetChild(0).GetComponent<Spine.Unity.SkeletonGraphic>().AnimationState.Complete -= ResultAnimationComplete;
+        Resultpanelobject.transform.GetChild(0).GetComponent<Spine.Unity.SkeletonGraphic>().AnimationState.Complete += ResultAnimationComplete;
+    }
+
+    private void ResultAnimationComplete(Spine.TrackEntry trackEntry)
+    {
+        ResultPanelClose();
     }
 
     public void ResultPanelClose()

@@ -27,6 +27,7 @@ public class Shoots : MonoBehaviour
     {
         if(!GameEventManager.Instance.GetPause())
         {
+           this.gameObject.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
            transform.position = Vector2.MoveTowards(transform.position, targetPosition, thrust * Time.deltaTime);
         }
         else {

@@ -95,9 +95,9 @@ public class UIAnimationHandler : SingletonMonoBehaviour<UIAnimationHandler>
                 yield break;
             }
             
+            currentTime += Time.deltaTime;
             float alpha = Mathf.Lerp(1.0f, 0.0f, currentTime / duration);
             sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, alpha);
-            currentTime += Time.deltaTime;
             yield return null;
         }
         yield break;

@@ -44,12 +44,25 @@ public class CostumeTests : GameTest
 	}
 
 	[Fact]
-	public void TooFewCoinsOpenTheCoinShopWhoseBackReturnsHome () {
+	public void TooFewCoinsOpenTheCoinShopWhoseBackReturnsToTheCostumes () {
 		PlayerPrefs.SetInt ("CURRENT_COINS", 50);
 		Do ("click Canvas/Footer/Category\nwait 1\nclick Canvas/Faces/Content/face_03-0-3\nwait 1");
 		Assert.Equal ("CoinShopScene", Do ("scene"));
 		Assert.Equal (0, Pref ("CHARA_FACE_PREF3"));
-		Assert.Equal ("StartPage", Do ("click Canvas/Header/Back\nwait 1\nscene"));
+		Assert.Equal ("CategoryScene", Do ("click Canvas/Header/Back\nwait 1\nscene"));
+	}
+
+	[Fact]
+	public void AConfirmationShownAgainAnswersOnceAndAMessageHidesIt () {
+		PlayerPrefs.SetInt ("CHARA_FACE_PREF5", 1);
+		Do ("click Canvas/Footer/Category\nwait 1\nclick Canvas/Faces/Content/face_05-0-5\nclick Canvas/Popup/Confirm/Buttons/No");
+		int answers = 0;
+		PopupPanel.Instance.InitConfirmation ("", result => answers++);
+		Do ("click Canvas/Popup/Confirm/Buttons/Yes");
+		Assert.Equal (1, answers);
+		Do ("click Canvas/Footer/NoAds\nwait 0.5");
+		Assert.Equal ("Purchanse Failed!", Do ("text Canvas/Popup/Message/Text"));
+		Assert.False (Find ("Canvas/Popup/Confirm").activeSelf);
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,24 @@ public class FailTests : GameTest
 			Transform fired = Find ("Canvas/GamePanel/" + shot + "(Clone)").transform;
 			Vector3 player = Find ("Canvas/GamePanel/Player(Clone)").transform.position;
 			Assert.True (Vector3.Distance (fired.position, player) < Vector3.Distance (Find ("Canvas/GamePanel").transform.GetChild (3).position, player));
+			GameEventManager.Instance.SetPause (true);
+			Do ("wait 0.1");
+			GameEventManager.Instance.SetPause (false);
+			Do ("wait 0.1");
+			Assert.Equal (RigidbodyType2D.Kinematic, fired.GetComponent<Rigidbody2D> ().bodyType);
+		}
+	}
+
+	[Fact]
+	public void AStageReadsItsDecimalsInAnyLanguage () {
+		CultureInfo language = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+		try {
+			PlayStage (3);
+			Do ("wait 3.5");
+			Find ("Canvas/GamePanel/FireShoot(Clone)");
+		} finally {
+			CultureInfo.CurrentCulture = language;
 		}
 	}
 

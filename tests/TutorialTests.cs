@@ -1,3 +1,4 @@
+using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
@@ -39,13 +40,39 @@ public class TutorialTests : GameTest
 		Assert.Equal ("SPIN", Do ("text Canvas/Gacha/Spin/Text"));
 		Do ("wait 2");
 		Assert.Equal (30, Pref ("CURRENT_COINS"));
-		Do ("click Canvas/Gacha/Spin\nwait 1.6");
+		Do ("click Canvas/Gacha/Spin");
+		Host.Run ("click Canvas/Gacha/Spin");
+		Do ("wait 1.6");
 		int won = int.Parse (Do ("text Canvas/Gacha/Result/Coins"));
-		Assert.Contains (won, new[] { 25, 50, 100, 150, 200, 250 });
+		Assert.Contains (won, new[] { 25, 50, 100, 150, 200, 250, 300 });
 		Assert.Equal (30 + won, Pref ("CURRENT_COINS"));
 		Do ("wait 2");
 		Assert.False (Find ("Canvas/Gacha/Result").activeSelf);
 		Assert.Equal (Vector3.zero, Find ("Canvas/Gacha").transform.localScale);
+	}
+
+	[Fact]
+	public void TheRouletteAndTheGachaCanGiveTheirLastPrize () {
+		PlayStage (2);
+		DrawAndStart (2f);
+		ReachGoal ();
+		Do ("click Canvas/Result/FreeCoin\nwait 0.5");
+		SkeletonGraphic roulette = Find ("Canvas/Gacha/Roulette").GetComponent<SkeletonGraphic> ();
+		bool last = false;
+		for (int i = 0; i < 100 && !last; i++) {
+			GachaPage.Instance.Init ();
+			last = roulette.startingAnimation == "roulette_300";
+		}
+		Assert.True (last);
+		for (int win = 2; win <= 5; win++) {
+			CommonObjectManager.Instance.IsGachaShow (true);
+		}
+		last = false;
+		for (int i = 0; i < 80 && !last; i++) {
+			GachaPage.Instance.Init ();
+			last = Do ("wait 1.6\ntext Canvas/Gacha/Result/Coins") == "300";
+		}
+		Assert.True (last);
 	}
 
 	[Fact]
