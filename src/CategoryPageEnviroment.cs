@@ -35,7 +35,7 @@ public class CategoryPageEnviroment : SingletonMonoBehaviour<CategoryPageEnvirom
             SingletonMonoBehaviour<AdmobCategoryInterstitial>.Instance.StartInterstitial(); //Interstitial video Load
         }
         //<!START> PURCHASE BACK BUTTON HANDLER
-        if (SingletonMonoBehaviour<CommonObjectManager>.Instance.GetCoinShopBackButtonActivity() == 0)
+        if (SingletonMonoBehaviour<CommonObjectManager>.Instance.GetCoinShopBackButtonActivity() == ConstantsManager.PAGE_PREVIOUS_NAVIGTION.PAGE_GAME)
         {
             SingletonMonoBehaviour<CommonObjectManager>.Instance.SetCoinShopBackButtonActivity(ConstantsManager.PAGE_PREVIOUS_NAVIGTION.PAGE_HOME);
             if (_tutorial_Hand != null)
@@ -50,9 +50,9 @@ public class CategoryPageEnviroment : SingletonMonoBehaviour<CategoryPageEnvirom
 
     public void SpriteLoadFromFolder()
     {
-        Sprite[] spriteWearList = Resources.LoadAll<Sprite>("RawImage/Game/Character/LT/chara/Wear");
-        Sprite[] spriteFaceList = Resources.LoadAll<Sprite>("RawImage/Game/Character/LT/chara/Face");
-        Sprite[] spriteHairList = Resources.LoadAll<Sprite>("RawImage/Game/Character/LT/chara/Hair");
+        Sprite[] spriteWearList = Resources.LoadAll<Sprite>(ConstantsManager.SpriteLoad.CHARA_BODY_FOLDER);
+        Sprite[] spriteFaceList = Resources.LoadAll<Sprite>(ConstantsManager.SpriteLoad.CHARA_FACE_FOLDER);
+        Sprite[] spriteHairList = Resources.LoadAll<Sprite>(ConstantsManager.SpriteLoad.CHARA_HAIR_FOLDER);
     }
 
     public List<string[]> GetItemFromCategoryCSV(int index)
@@ -65,7 +65,7 @@ public class CategoryPageEnviroment : SingletonMonoBehaviour<CategoryPageEnvirom
     {
         if (_categoryCSVList == null || _categoryCSVList.Count == 0)
         {
-            _categoryCSVList = SingletonMonoBehaviour<CommonObjectManager>.Instance.LoadDataCSV("Category/Costume_List");
+            _categoryCSVList = SingletonMonoBehaviour<CommonObjectManager>.Instance.LoadDataCSV(ConstantsManager.RESOURCES_CSV_COSTUME_LIST);
         }
     }
 
@@ -126,13 +126,13 @@ public class CategoryPageEnviroment : SingletonMonoBehaviour<CategoryPageEnvirom
             switch (type)
             {
                 case (int)ENUM_CATEGORY_TYPE.FACE:
-                    imageName = "face_01";
+                    imageName = ConstantsManager.SpriteLoad.DEFAULT_FACE;
                     break;
                 case (int)ENUM_CATEGORY_TYPE.HAIR:
-                    imageName = "hair_01";
+                    imageName = ConstantsManager.SpriteLoad.DEFAULT_HAIR;
                     break;
                 case (int)ENUM_CATEGORY_TYPE.WEAR:
-                    imageName = "wear_01";
+                    imageName = ConstantsManager.SpriteLoad.DEFAULT_WEAR;
                     break;
             }
         }

@@ -10,7 +10,7 @@ public class CoinShopEnvironment : SingletonMonoBehaviour<CoinShopEnvironment>
     void Start()
     {
         SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitch(false, null, null);
-        if (SingletonMonoBehaviour<CommonObjectManager>.Instance.GetCoinShopBackButtonActivity() == 0)
+        if (SingletonMonoBehaviour<CommonObjectManager>.Instance.GetCoinShopBackButtonActivity() == ConstantsManager.PAGE_PREVIOUS_NAVIGTION.PAGE_GAME)
         {
             SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitchWithBackImage(true, BackToGameSceneButtonAction, null);
         }

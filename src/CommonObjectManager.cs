@@ -196,7 +196,7 @@ public class CommonObjectManager : SingletonMonoBehaviour<CommonObjectManager> {
 
 	public Dictionary<int, List<string[]>> LoadDataCSV(string filename){
 		Dictionary<int,List<string[]>> dictVal = new Dictionary<int, List<string[]>> ();
-		TextAsset data=Resources.Load("CSV/"+filename) as TextAsset;
+		TextAsset data=Resources.Load(ConstantsManager.RESOURCES_CSV+filename) as TextAsset;
 		string dataString=data.text;
 		string[] records=dataString.Split(new char[]{ '\n' });
 

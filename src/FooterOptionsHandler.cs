@@ -21,7 +21,7 @@ public class FooterOptionsHandler : SingletonMonoBehaviour<FooterOptionsHandler>
 			return;
 		}
 
-		if (SceneManager.GetActiveScene ().name == "LineRiderGame" && GameEventManager.Instance.GetTutorialRunning () != ConstantsManager.GAME_TUTORIAL_STATE.NULL) {
+		if (SceneManager.GetActiveScene ().name == SceneHandler.SceneName.GameScene && GameEventManager.Instance.GetTutorialRunning () != ConstantsManager.GAME_TUTORIAL_STATE.NULL) {
 			return;
 		}
 
@@ -37,7 +37,7 @@ public class FooterOptionsHandler : SingletonMonoBehaviour<FooterOptionsHandler>
 			return;
 		}
 
-		if (SceneManager.GetActiveScene ().name == "LineRiderGame" && GameEventManager.Instance.GetTutorialRunning () != ConstantsManager.GAME_TUTORIAL_STATE.NULL) {
+		if (SceneManager.GetActiveScene ().name == SceneHandler.SceneName.GameScene && GameEventManager.Instance.GetTutorialRunning () != ConstantsManager.GAME_TUTORIAL_STATE.NULL) {
 			return;
 		}
 
@@ -50,7 +50,7 @@ public class FooterOptionsHandler : SingletonMonoBehaviour<FooterOptionsHandler>
 			return;
 		}
 
-		if (SceneManager.GetActiveScene ().name == "LineRiderGame" && GameEventManager.Instance.GetTutorialRunning () != ConstantsManager.GAME_TUTORIAL_STATE.NULL) {
+		if (SceneManager.GetActiveScene ().name == SceneHandler.SceneName.GameScene && GameEventManager.Instance.GetTutorialRunning () != ConstantsManager.GAME_TUTORIAL_STATE.NULL) {
 			CommonObjectManager.Instance.SetCoinShopBackButtonActivity (ConstantsManager.PAGE_PREVIOUS_NAVIGTION.PAGE_GAME);
 		}
 		PurchaseManager.Instance.RemovePurchase ();
@@ -62,7 +62,7 @@ public class FooterOptionsHandler : SingletonMonoBehaviour<FooterOptionsHandler>
 			return;
 		}
 
-		if (SceneManager.GetActiveScene ().name == "LineRiderGame" && GameEventManager.Instance.GetTutorialRunning () != ConstantsManager.GAME_TUTORIAL_STATE.NULL) {
+		if (SceneManager.GetActiveScene ().name == SceneHandler.SceneName.GameScene && GameEventManager.Instance.GetTutorialRunning () != ConstantsManager.GAME_TUTORIAL_STATE.NULL) {
 			return;
 		}
 

@@ -72,13 +72,13 @@ public class GameEventManager : SingletonMonoBehaviour<GameEventManager>
 
     public void UpdateTagsVariable()
     {
-        player = GameObject.FindGameObjectWithTag("PlayerChara");
-        _startButton = GameObject.FindGameObjectWithTag("start_button_tags");
+        player = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_PLAYER_CHARA);
+        _startButton = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_Start_Button);
         StartButtonShow(false);
         GameObject _starProgress = GetStarProgress();
         if (_starProgress != null)
         {
-            _starProgress.GetComponent<StarProgressBarHandler>().ShowStageNumber(SingletonMonoBehaviour<CommonObjectManager>.Instance.GetIntFromPref("CURRENT_STAGE"));
+            _starProgress.GetComponent<StarProgressBarHandler>().ShowStageNumber(SingletonMonoBehaviour<CommonObjectManager>.Instance.GetIntFromPref(CommonObjectManager.PLAYER_PREF_KEY.CURRENT_STAGE));
         }
     }
 
@@ -88,7 +88,7 @@ public class GameEventManager : SingletonMonoBehaviour<GameEventManager>
         if (GetTutorialRunning() == ConstantsManager.GAME_TUTORIAL_STATE.NULL)
         {
             SingletonMonoBehaviour<PurchaseManager>.Instance.RemovePurchase();
-            SingletonMonoBehaviour<SceneHandler>.Instance.SceneChange("StartPage");
+            SingletonMonoBehaviour<SceneHandler>.Instance.SceneChange(SceneHandler.SceneName.StartPage);
         }
     }
 
@@ -98,7 +98,7 @@ public class GameEventManager : SingletonMonoBehaviour<GameEventManager>
         if (GetTutorialRunning() == ConstantsManager.GAME_TUTORIAL_STATE.NULL)
         {
             SingletonMonoBehaviour<PurchaseManager>.Instance.RemovePurchase();
-            SingletonMonoBehaviour<SceneHandler>.Instance.SceneChange("LineRiderGame");
+            SingletonMonoBehaviour<SceneHandler>.Instance.SceneChange(SceneHandler.SceneName.GameScene);
         }
     }
 
@@ -260,7 +260,7 @@ public class GameEventManager : SingletonMonoBehaviour<GameEventManager>
 
     GameObject GetStarProgress()
     {
-        GameObject _starProgress = GameObject.FindGameObjectWithTag("TAG_STAR_BAR_HANDLER");
+        GameObject _starProgress = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_STAR_BAR_HANDLER);
         return _starProgress;
     }
 
@@ -398,12 +398,12 @@ public class GameEventManager : SingletonMonoBehaviour<GameEventManager>
 
     GameObject GetTutorial()
     {
-        GameObject _tutorialObject = GameObject.FindGameObjectWithTag("tutorial_tags");
+        GameObject _tutorialObject = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_tutorial);
         if (_tutorialObject == null
-            && SingletonMonoBehaviour<CommonObjectManager>.Instance.GetIntFromPref("CURRENT_STAGE") == 1
+            && SingletonMonoBehaviour<CommonObjectManager>.Instance.GetIntFromPref(CommonObjectManager.PLAYER_PREF_KEY.CURRENT_STAGE) == 1
             && !GetPlayerMoving())
         {
-            _tutorialObject = SingletonMonoBehaviour<GameModelManager>.Instance.InstantiateGameObjectFromPrefebWithoutStore("Prefab/GameScene/Others/TutorialManager");
+            _tutorialObject = SingletonMonoBehaviour<GameModelManager>.Instance.InstantiateGameObjectFromPrefebWithoutStore(ConstantsManager.GamePrefab.TUTORIAL_MANAGER);
             _tutorialObject.transform.SetParent(SingletonMonoBehaviour<GameModelManager>.Instance.GetSurfacePanel().transform, false);
         }
         return _tutorialObject;
@@ -460,10 +460,10 @@ public class GameEventManager : SingletonMonoBehaviour<GameEventManager>
 
     bool CountDownHandlerMethod(bool isActive, bool isComingFromInactivity)
     {
-        GameObject _countDownHandler = GameObject.FindGameObjectWithTag("countdown_tags");
+        GameObject _countDownHandler = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_CountDown);
         if (_countDownHandler == null)
         {
-            _countDownHandler = SingletonMonoBehaviour<GameModelManager>.Instance.InstantiateGameObjectFromPrefeb("Prefab/GameScene/Others/Countdown");
+            _countDownHandler = SingletonMonoBehaviour<GameModelManager>.Instance.InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.COUNTDOWN);
             if (_countDownHandler != null)
             {
                 _countDownHandler.transform.SetParent(SingletonMonoBehaviour<GameModelManager>.Instance.GetSurfacePanel().transform, false);

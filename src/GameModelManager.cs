@@ -45,7 +45,7 @@ public class GameModelManager : SingletonMonoBehaviour<GameModelManager> {
 	// Stageごとに初期化する前にObjectを完全に削除する
 	public void ClearEveryTemporayObjectsFromGameScene() {
 		RemoveTemporaryObjects();
-		GameObject[] destroyLineCharaList = GameObject.FindGameObjectsWithTag("LineChara");
+		GameObject[] destroyLineCharaList = GameObject.FindGameObjectsWithTag(ConstantsManager.TAG_LINE_CHARA);
 		foreach(GameObject gameObject in destroyLineCharaList) {
 			Destroy(gameObject);
 		}
@@ -60,7 +60,7 @@ public class GameModelManager : SingletonMonoBehaviour<GameModelManager> {
 				}
 			}
 		}
-		GameObject[] lineCharaList = GameObject.FindGameObjectsWithTag("LineChara");
+		GameObject[] lineCharaList = GameObject.FindGameObjectsWithTag(ConstantsManager.TAG_LINE_CHARA);
 		foreach(GameObject gameObject in lineCharaList) {
 			gameObject.gameObject.SetActive(_visible);
 		}
@@ -69,11 +69,11 @@ public class GameModelManager : SingletonMonoBehaviour<GameModelManager> {
 	// Initializing game managers.
 	void Start () {
 		// find Panel with tags
-		gameSurface = GameObject.FindGameObjectWithTag("GamePanel");
+		gameSurface = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_GAME_PANEL);
 		// find evulationBar with tags
-		evulationBar = GameObject.FindGameObjectWithTag("TAG_STAR_BAR_HANDLER");
+		evulationBar = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_STAR_BAR_HANDLER);
 		// Find rain perfeb prefebn
-		rainPrefeb2d = GameObject.FindGameObjectWithTag("stage_water_tags");
+		rainPrefeb2d = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_Stage_Water);
 		if(rainPrefeb2d) {
 			foreach(AudioSource audios in rainPrefeb2d.GetComponents<AudioSource>())
 			{
@@ -88,7 +88,7 @@ public class GameModelManager : SingletonMonoBehaviour<GameModelManager> {
 	// Initializig stage object information to csv
 	public void LoadStageInformation() {
 		// load file from the local
-		Dictionary<int, List<String[]>>	stageInformations = SingletonMonoBehaviour<CommonObjectManager>.Instance.LoadDataCSV(string.Concat("Game/Stage/AllStages/stage", SingletonMonoBehaviour<CommonObjectManager>.Instance.GetIntFromPref("CURRENT_STAGE")));
+		Dictionary<int, List<String[]>>	stageInformations = SingletonMonoBehaviour<CommonObjectManager>.Instance.LoadDataCSV(string.Concat(ConstantsManager.RESOURCES_CSV_STAGE_DETAILS, SingletonMonoBehaviour<CommonObjectManager>.Instance.GetIntFromPref(CommonObjectManager.PLAYER_PREF_KEY.CURRENT_STAGE)));
 		mapReceivingList (stageInformations);
 		ViewOnCreate();
 	}
@@ -152,50 +152,50 @@ public class GameModelManager : SingletonMonoBehaviour<GameModelManager> {
 		GameObject newGameObject = null;
 		switch (stageInformation.assetType) {
 		case ENUM_ASSET_TYPE.PLAYER:
-			newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Player/Player");
+			newGameObject = InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.PLAYER);
 			SingletonMonoBehaviour<LineCreator>.Instance.UpdatePlayer(stageInformation.speed.Equals(0f) ? 5.0f : stageInformation.speed,  stageInformation.anyConstantValue.Equals(0f) ? 0.25f : stageInformation.anyConstantValue);
 			SingletonMonoBehaviour<GameEventManager>.Instance.UpdateTagsVariable();
 			break;
 		case ENUM_ASSET_TYPE.GOAL:
-			newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Goal/Goal");
+			newGameObject = InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.GOAL);
 			break;
 		case ENUM_ASSET_TYPE.ENEMY:
 			switch (stageInformation.assetSubType) {
 			case ENUM_ENEMY_SUB_TYPE.NORMAL:
-				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/Normal");
+				newGameObject = InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.ENEMY_NORMAL);
 				break;
 			case ENUM_ENEMY_SUB_TYPE.FIRE:
-				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/Fire");
+				newGameObject = InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.ENEMY_FIRE);
 				newGameObject.GetComponent<FireShooter>().csvSpeed = stageInformation.speed;
 				newGameObject.GetComponent<FireShooter>().csvShootsSpeed = stageInformation.shootSpeed;
 				newGameObject.GetComponent<FireShooter>().startTimeBtwShoots = stageInformation.shootInterval;
 				break;
 			case ENUM_ENEMY_SUB_TYPE.GHOST:
-				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/Ghost");
+				newGameObject = InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.ENEMY_GHOST);
 				newGameObject.GetComponent<GhostShooter>().csvSpeed = stageInformation.speed;
 				newGameObject.GetComponent<GhostShooter>().csvShootsSpeed = stageInformation.shootSpeed;
 				newGameObject.GetComponent<GhostShooter>().startTimeBtwShoots = stageInformation.shootInterval;
 				break;
 			case ENUM_ENEMY_SUB_TYPE.EATER:
-				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/Eater");
+				newGameObject = InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.ENEMY_EATER);
 				newGameObject.GetComponent<EaterShooter>().csvSpeed = stageInformation.speed;
 				newGameObject.GetComponent<EaterShooter>().csvShootsSpeed = stageInformation.shootSpeed;
 				newGameObject.GetComponent<EaterShooter>().startTimeBtwShoots = stageInformation.shootInterval;
 				break;
 			case ENUM_ENEMY_SUB_TYPE.WATER:
-				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/WATER");
+				newGameObject = InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.ENEMY_WATER);
 				newGameObject.GetComponent<WaterShooter>().csvSpeed = stageInformation.speed;
 				newGameObject.GetComponent<WaterShooter>().csvShootsSpeed = stageInformation.shootSpeed;
 				newGameObject.GetComponent<WaterShooter>().startTimeBtwShoots = stageInformation.shootInterval;
 				break;
 			case ENUM_ENEMY_SUB_TYPE.WIND:
-				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/WIND");
+				newGameObject = InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.ENEMY_WIND);
 				newGameObject.GetComponent<WindShooter>().csvSpeed = stageInformation.speed;
 				newGameObject.GetComponent<WindShooter>().csvShootsSpeed = stageInformation.shootSpeed;
 				newGameObject.GetComponent<WindShooter>().startTimeBtwShoots = stageInformation.shootInterval;
 				break;
 			case ENUM_ENEMY_SUB_TYPE.WATER_DROP:
-				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/Character/WaterDroper");
+				newGameObject = InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.ENEMY_WaterDroper);
 				newGameObject.GetComponent<WaterShooter>().csvSpeed = stageInformation.speed;
 				newGameObject.GetComponent<WaterShooter>().csvShootsSpeed = stageInformation.shootSpeed;
 				newGameObject.GetComponent<WaterShooter>().startTimeBtwShoots = stageInformation.shootInterval;
@@ -204,10 +204,10 @@ public class GameModelManager : SingletonMonoBehaviour<GameModelManager> {
 			break;
 		case ENUM_ASSET_TYPE.STAGE_MATERIAL:
 			if (stageInformation.assetSubType == ENUM_ENEMY_SUB_TYPE.HORIZONTAL_BAR) {
-				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/WaterDrop/FloorHorizontal");
+				newGameObject = InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.FLOOR_HORIZONTAL);
 			}
 			else if (stageInformation.assetSubType == ENUM_ENEMY_SUB_TYPE.VERTICAL_BAR) {
-				newGameObject = InstantiateGameObjectFromPrefeb("Prefab/GameScene/Enemy/WaterDrop/FloorVertical");
+				newGameObject = InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.FLOOR_VERTICAL);
 			}
 			break;
 		case ENUM_ASSET_TYPE.OTHERS:

@@ -12,7 +12,7 @@ public class GamePanel : SingletonMonoBehaviour<GamePanel> {
 
 	private Sprite BackgroundImageReload() {
 		int BGImgName = 0;
-		int	current_stage = SingletonMonoBehaviour<CommonObjectManager>.Instance.GetIntFromPref ("CURRENT_STAGE");
+		int	current_stage = SingletonMonoBehaviour<CommonObjectManager>.Instance.GetIntFromPref (CommonObjectManager.PLAYER_PREF_KEY.CURRENT_STAGE);
 		if (current_stage >= 0 && current_stage <= 10) {
 			BGImgName = 1;
 		} else if (current_stage >= 11 && current_stage <= 20) {
@@ -34,7 +34,7 @@ public class GamePanel : SingletonMonoBehaviour<GamePanel> {
 		} else {
 			BGImgName = 10;
 		}
-		Sprite sprite = Resources.Load<Sprite>("RawImage/Game/LineTreasure/BG/bg_" + BGImgName);
+		Sprite sprite = Resources.Load<Sprite>(ConstantsManager.SpriteLoad.BG_IMAGE_FOLDER + BGImgName);
 		return sprite;
 	}
 }

@@ -30,15 +30,15 @@ public class GhostShoot : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision)
     {
-        if(!GameEventManager.Instance.GetPause() && GameEventManager.Instance.GetPlayerMoving() && collision.gameObject.tag == "PlayerChara")
+        if(!GameEventManager.Instance.GetPause() && GameEventManager.Instance.GetPlayerMoving() && collision.gameObject.tag == ConstantsManager.TAG_PLAYER_CHARA)
         {
             GameEventManager.Instance.StageFailedAndPlayerDie(true);
         }
-        else if (!GameEventManager.Instance.GetPause() && (collision.gameObject.tag == "LineChara" || collision.gameObject.tag == "VER_BAR_CHARA"))
+        else if (!GameEventManager.Instance.GetPause() && (collision.gameObject.tag == ConstantsManager.TAG_LINE_CHARA || collision.gameObject.tag == ConstantsManager.TAG_VER_BAR_CHARA))
         {
             DestroyShoots();
         }
-        else if (!GameEventManager.Instance.GetPlayerMoving() && collision.gameObject.tag == "PlayerChara")
+        else if (!GameEventManager.Instance.GetPlayerMoving() && collision.gameObject.tag == ConstantsManager.TAG_PLAYER_CHARA)
         {
             DestroyShoots();
         }

@@ -23,7 +23,7 @@ public class Goal : MonoBehaviour {
 	}
 
 	void OnCollisionEnter2D (Collision2D other) {
-		if (other.gameObject.tag == "PlayerChara" && !_collision) {
+		if (other.gameObject.tag == ConstantsManager.TAG_PLAYER_CHARA && !_collision) {
 			_collision = true;
 			SingletonMonoBehaviour<GameEventManager>.Instance.StageClear ();
 			starCount = SingletonMonoBehaviour<GameEventManager>.Instance.GetStarCount();
@@ -43,7 +43,7 @@ public class Goal : MonoBehaviour {
 		}
 		counter--;
 		// Generate random game object attached with the value of the randomly created number
-		GameObject goalCoin	= SingletonMonoBehaviour<GameModelManager>.Instance.InstantiateGameObjectFromPrefeb ("Prefab/GameScene/Goal/FlyCoin");
+		GameObject goalCoin	= SingletonMonoBehaviour<GameModelManager>.Instance.InstantiateGameObjectFromPrefeb (ConstantsManager.GamePrefab.FLY_COIN);
 		//ゲ`トテ`ブルにつけるの
 		goalCoin.transform.SetParent (SingletonMonoBehaviour<GameModelManager>.Instance.GetSurfacePanel().transform, false);
 		if (counter == (maxFlyCoinItem / 2)) {

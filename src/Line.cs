@@ -29,7 +29,7 @@ public class Line : MonoBehaviour {
 		if (points.Count > 0) {
 			// Collider情報を初期化する（情報を保存する）
 			RaycastHit2D hit = Physics2D.Linecast(points.Last(), point, 1 << LayerMask.NameToLayer("LayerLineRenderer"));
-			if (hit.collider != null && hit.collider.gameObject.tag != "VER_BAR_CHARA" && hit.collider.gameObject.tag != "enemy_shooter_tags") {
+			if (hit.collider != null && hit.collider.gameObject.tag != ConstantsManager.TAG_VER_BAR_CHARA && hit.collider.gameObject.tag != ConstantsManager.TAG_Enemy_Shooter) {
 				// while touching something, a line will not be written on the surface.
 				return;
 			}

@@ -21,17 +21,17 @@ public class LineCreator : SingletonMonoBehaviour<LineCreator>
     {
         touchUp = false;
         inactivityInterval = 0;
-        player = GameObject.FindGameObjectWithTag("PlayerChara");
-        evulationBar = GameObject.FindGameObjectWithTag("TAG_STAR_BAR_HANDLER");
+        player = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_PLAYER_CHARA);
+        evulationBar = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_STAR_BAR_HANDLER);
     }
 
     public void UpdatePlayer(float playerSpeed, float playerFrameAnimationSpeed)
     {
         if (player == null)
         {
-            player = GameObject.FindGameObjectWithTag("PlayerChara");
+            player = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_PLAYER_CHARA);
             player.GetComponent<Player>()._frame_animation_max = playerFrameAnimationSpeed;
-            evulationBar = GameObject.FindGameObjectWithTag("TAG_STAR_BAR_HANDLER");
+            evulationBar = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_STAR_BAR_HANDLER);
             linePrefab.GetComponent<SurfaceEffector2D>().speed = playerSpeed;
         }
     }

@@ -89,20 +89,20 @@ public class Player : MonoBehaviour
     /// </summary>
     private void PlayerDressChange()
     {
-        string CHARA_BODY_PREF = CommonObjectManager.Instance.GetStringFromPref("CHARA_BODY_PREF");
-        string CHARA_FACE_PREF = CommonObjectManager.Instance.GetStringFromPref("CHARA_FACE_PREF");
-        string CHARA_HAIR_PREF = CommonObjectManager.Instance.GetStringFromPref("CHARA_HAIR_PREF");
+        string CHARA_BODY_PREF = CommonObjectManager.Instance.GetStringFromPref(CommonObjectManager.PLAYER_PREF_KEY.CHARA_BODY);
+        string CHARA_FACE_PREF = CommonObjectManager.Instance.GetStringFromPref(CommonObjectManager.PLAYER_PREF_KEY.CHARA_FACE);
+        string CHARA_HAIR_PREF = CommonObjectManager.Instance.GetStringFromPref(CommonObjectManager.PLAYER_PREF_KEY.CHARA_HAIR);
         if (CHARA_BODY_PREF == null || CHARA_BODY_PREF.Equals(string.Empty))
         {
-            CHARA_BODY_PREF = "wear_01";
+            CHARA_BODY_PREF = ConstantsManager.SpriteLoad.DEFAULT_WEAR;
         }
         if (CHARA_FACE_PREF == null || CHARA_FACE_PREF.Equals(string.Empty))
         {
-            CHARA_FACE_PREF = "face_01";
+            CHARA_FACE_PREF = ConstantsManager.SpriteLoad.DEFAULT_FACE;
         }
         if (CHARA_HAIR_PREF == null || CHARA_HAIR_PREF.Equals(string.Empty))
         {
-            CHARA_HAIR_PREF = "hair_01";
+            CHARA_HAIR_PREF = ConstantsManager.SpriteLoad.DEFAULT_HAIR;
         }
         Sprite cloth = Resources.Load<Sprite>("RawImage/Game/Character/LT/chara/Wear/" + CHARA_BODY_PREF);
         Sprite clothWalk = Resources.Load<Sprite>("RawImage/Game/Character/LT/chara/Wear/" + CHARA_BODY_PREF + "_Walk");

@@ -49,7 +49,7 @@ public class ResultPanel : MonoBehaviour
 
         if (GameEventManager.Instance.GetTutorialRunning() == ConstantsManager.GAME_TUTORIAL_STATE.NULL)
         {
-            CommonObjectManager.Instance.SetIntToPref("CURRENT_STAGE", _currentPlayingStage);
+            CommonObjectManager.Instance.SetIntToPref(CommonObjectManager.PLAYER_PREF_KEY.CURRENT_STAGE, _currentPlayingStage);
             GameEventManager.Instance.Restart();
         }
     }
@@ -78,8 +78,8 @@ public class ResultPanel : MonoBehaviour
     }
     private void InitializeVariable(int starCount )
     {
-        _currentPlayingStage = CommonObjectManager.Instance.GetIntFromPref("CURRENT_STAGE");
-        _headerText.text = "Stage " + _currentPlayingStage;
+        _currentPlayingStage = CommonObjectManager.Instance.GetIntFromPref(CommonObjectManager.PLAYER_PREF_KEY.CURRENT_STAGE);
+        _headerText.text = ConstantsManager.TITLE.TEXT_LV + _currentPlayingStage;
         if (_starPanel != null)
         {
             _starPanel.GetComponent<StarRatingHandler>().Init(starCount, true);
@@ -90,7 +90,7 @@ public class ResultPanel : MonoBehaviour
     {
 
         float delay = 0.2f;
-        if (_currentPlayingStage != 100)
+        if (_currentPlayingStage != ConstantsManager.HEIGHTEST_STAGE_NUMBER)
         {
 
             delay += 0.2f;
@@ -131,22 +131,22 @@ public class ResultPanel : MonoBehaviour
 
     private void StageChange(int starCount)
     {
-        int currentStage = CommonObjectManager.Instance.GetIntFromPref("COMPLETE_STAGE");
-        string prefName = "current_stage_rating_prefs" + _currentPlayingStage;
+        int currentStage = CommonObjectManager.Instance.GetIntFromPref(CommonObjectManager.PLAYER_PREF_KEY.COMPLETE_STAGE);
+        string prefName = CommonObjectManager.PLAYER_PREF_KEY.current_stage_ratings + _currentPlayingStage;
         if (CommonObjectManager.Instance.GetIntFromPref(prefName) < starCount)
         {
             CommonObjectManager.Instance.SetIntToPref(prefName, starCount);
         }
         if (currentStage + 1 == _currentPlayingStage)
         {
-            CommonObjectManager.Instance.SetIntToPref("COMPLETE_STAGE", _currentPlayingStage);
+            CommonObjectManager.Instance.SetIntToPref(CommonObjectManager.PLAYER_PREF_KEY.COMPLETE_STAGE, _currentPlayingStage);
             if (_currentPlayingStage % 10 == 0)
             {
-                CommonObjectManager.Instance.SetIntToPref("complete_stage_segment_prefs", _currentPlayingStage / 10);
+                CommonObjectManager.Instance.SetIntToPref(CommonObjectManager.PLAYER_PREF_KEY.complete_stage_segment, _currentPlayingStage / 10);
             }
         }
 
-        CommonObjectManager.Instance.SetIntToPref("CURRENT_STAGE", _currentPlayingStage + 1);
+        CommonObjectManager.Instance.SetIntToPref(CommonObjectManager.PLAYER_PREF_KEY.CURRENT_STAGE, _currentPlayingStage + 1);
     }
 
 }

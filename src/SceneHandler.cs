@@ -28,7 +28,7 @@ public class SceneHandler : SingletonMonoBehaviour<SceneHandler>
     {
         if(_transitionPanelObject == null)
         {
-            _transitionPanelObject = GameObject.Instantiate(Resources.Load("Prefab/TransitionObject") as GameObject);
+            _transitionPanelObject = GameObject.Instantiate(Resources.Load(ConstantsManager.TRANSITION_PREFAB) as GameObject);
             _transitionPanelObject.transform.SetParent(this.transform, false);
             _transitionPanelObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             _transitionPanelObject.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);

@@ -24,14 +24,14 @@ public class StageEnvironment : SingletonMonoBehaviour<StageEnvironment>
 
     public void LoadParentStageCSV()
     {
-        _parentStageDataList = SingletonMonoBehaviour<CommonObjectManager>.Instance.LoadDataCSV("Game/Stage/StageParentList");
+        _parentStageDataList = SingletonMonoBehaviour<CommonObjectManager>.Instance.LoadDataCSV(ConstantsManager.RESOURCES_CSV_STAGE_PARENT);
     }
 
     void Start()
     {
         LoadParentStageCSV();
         SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitch(false, null, null);
-        SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitch(true, GoToHomePage, "Stage");
+        SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitch(true, GoToHomePage, ConstantsManager.TITLE.STAGE);
         SingletonMonoBehaviour<HeaderPanel>.Instance.ShowHeaderCoins(false);
         SingletonMonoBehaviour<HeaderPanel>.Instance.CoinButtonSwitch(false, null, null);
         SingletonMonoBehaviour<HeaderPanel>.Instance.CoinButtonSwitch(true, GoShopScene, null);
@@ -50,7 +50,7 @@ public class StageEnvironment : SingletonMonoBehaviour<StageEnvironment>
             return;
         }
         SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitch(false, null, null);
-        SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitchWithBackImage(true, StageDetailsClose, "Stage Detals");
+        SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitchWithBackImage(true, StageDetailsClose, ConstantsManager.TITLE.STAGE_DETAILS);
         _stageDetailsPanel.GetComponent<StageDetails>().Init(GetStageData(int.Parse(buttonObj.name)));
         SingletonMonoBehaviour<UIAnimationHandler>.Instance.PanelOpenAnimate(_stageDetailsPanel);
         
@@ -70,7 +70,7 @@ public class StageEnvironment : SingletonMonoBehaviour<StageEnvironment>
     void StageDetailsClose()
     {
         SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitch(false, null, null);
-        SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitch(true, GoToHomePage, "Stage");
+        SingletonMonoBehaviour<HeaderPanel>.Instance.BackButtonSwitch(true, GoToHomePage, ConstantsManager.TITLE.STAGE);
         SingletonMonoBehaviour<UIAnimationHandler>.Instance.PanelCloseAnimate(_stageDetailsPanel);
     }
     void GoToHomePage()
@@ -79,7 +79,7 @@ public class StageEnvironment : SingletonMonoBehaviour<StageEnvironment>
         {
             return;
         }
-        SingletonMonoBehaviour<SceneHandler>.Instance.SceneChange("StartPage");
+        SingletonMonoBehaviour<SceneHandler>.Instance.SceneChange(SceneHandler.SceneName.StartPage);
     }
 
     public void GoToGamePlay(GameObject buttonObj)
@@ -93,8 +93,8 @@ public class StageEnvironment : SingletonMonoBehaviour<StageEnvironment>
             return;
         }
         SingletonMonoBehaviour<SceneHandler>.Instance.CurrentStageNumber = buttonObj.name;
-        SingletonMonoBehaviour<CommonObjectManager>.Instance.SetIntToPref("CURRENT_STAGE", int.Parse(buttonObj.name));
-        SingletonMonoBehaviour<SceneHandler>.Instance.SceneChange("LineRiderGame");
+        SingletonMonoBehaviour<CommonObjectManager>.Instance.SetIntToPref(CommonObjectManager.PLAYER_PREF_KEY.CURRENT_STAGE, int.Parse(buttonObj.name));
+        SingletonMonoBehaviour<SceneHandler>.Instance.SceneChange(SceneHandler.SceneName.GameScene);
     }
 
 }

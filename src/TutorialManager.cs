@@ -140,9 +140,9 @@ public class TutorialManager : MonoBehaviour
 	/// </summary>
 	public GameObject InitLineTutorial(GameObject gameSurface, GameObject player)
 	{
-		GameObject _goal = GameObject.FindGameObjectWithTag("GoalChara");
+		GameObject _goal = GameObject.FindGameObjectWithTag(ConstantsManager.TAG_GOAL_CHARA);
 
-		GameObject _renderHand = GameModelManager.Instance.InstantiateGameObjectFromPrefeb("Prefab/GameScene/Others/TutorialHand");
+		GameObject _renderHand = GameModelManager.Instance.InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.TUTORIAL_HAND);
 		_renderHand.transform.SetParent(gameSurface.transform,false);
 		if(player != null && _goal != null )
 		{
@@ -175,7 +175,7 @@ public class TutorialManager : MonoBehaviour
 		if(startButton != null && gameSurface!=null )
 		{
 
-			GameObject _renderHand = GameModelManager.Instance.InstantiateGameObjectFromPrefeb("Prefab/GameScene/Others/TutorialHand");
+			GameObject _renderHand = GameModelManager.Instance.InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.TUTORIAL_HAND);
 			_renderHand.transform.SetParent(gameSurface.transform,false);
 			_renderHand.SetActive(true);
 
@@ -195,7 +195,7 @@ public class TutorialManager : MonoBehaviour
 		if(startButton != null && gameSurface!=null )
 		{
 
-			GameObject _renderHand = GameModelManager.Instance.InstantiateGameObjectFromPrefeb("Prefab/GameScene/Others/TutorialHand");
+			GameObject _renderHand = GameModelManager.Instance.InstantiateGameObjectFromPrefeb(ConstantsManager.GamePrefab.TUTORIAL_HAND);
 			_renderHand.transform.SetParent(gameSurface.transform,false);
 			_renderHand.SetActive(true);
 

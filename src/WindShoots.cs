@@ -30,15 +30,15 @@ public class WindShoots : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D other)
     {
-        if(!GameEventManager.Instance.GetPause() && GameEventManager.Instance.GetPlayerMoving() && other.gameObject.tag == "PlayerChara")
+        if(!GameEventManager.Instance.GetPause() && GameEventManager.Instance.GetPlayerMoving() && other.gameObject.tag == ConstantsManager.TAG_PLAYER_CHARA)
         {
             GameEventManager.Instance.StageFailedAndPlayerDie(true);
         }
-        else if(!GameEventManager.Instance.GetPause() && (other.gameObject.tag == "LineChara" || other.gameObject.tag == "VER_BAR_CHARA"))
+        else if(!GameEventManager.Instance.GetPause() && (other.gameObject.tag == ConstantsManager.TAG_LINE_CHARA || other.gameObject.tag == ConstantsManager.TAG_VER_BAR_CHARA))
         {
             DestroyShoots();
         }
-        else if(!GameEventManager.Instance.GetPlayerMoving() && other.gameObject.tag == "PlayerChara")
+        else if(!GameEventManager.Instance.GetPlayerMoving() && other.gameObject.tag == ConstantsManager.TAG_PLAYER_CHARA)
         {
             DestroyShoots();
         }
