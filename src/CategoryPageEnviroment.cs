@@ -86,9 +86,9 @@ public class CategoryPageEnviroment : SingletonMonoBehaviour<CategoryPageEnvirom
                 _model.categoryType = (ENUM_CATEGORY_TYPE)tempCategoryType;
                 _model.categoryImage = _data[0][2];
                 _model.categoryPrice = int.Parse(_data[0][3]);
-                _model.categorySoled = categoryPurchaseList[idx - 1] == 0 ? false : true;
+                _model.categorySoled = categoryPurchaseList[idx - 1] != 0;
                 string _nameWithIndex = GetImageName(cKey, categoryType);
-                _model.categoryUsed = _model.categoryImage.Equals(_nameWithIndex) ? true : false;
+                _model.categoryUsed = _model.categoryImage.Equals(_nameWithIndex);
                 _categoryInfomation.Add(trackSortIndex, _model);
                 trackSortIndex++;
                 idx++;
@@ -171,9 +171,9 @@ public class CategoryPageEnviroment : SingletonMonoBehaviour<CategoryPageEnvirom
 
     void HidePanel(int showingPanel)
     {
-        _face_Panel.SetActive(showingPanel == (int)ENUM_CATEGORY_TYPE.FACE ? true : false);
-        _hair_Panel.SetActive(showingPanel == (int)ENUM_CATEGORY_TYPE.HAIR ? true : false);
-        _wear_Panel.SetActive(showingPanel == (int)ENUM_CATEGORY_TYPE.WEAR ? true : false);
+        _face_Panel.SetActive(showingPanel == (int)ENUM_CATEGORY_TYPE.FACE);
+        _hair_Panel.SetActive(showingPanel == (int)ENUM_CATEGORY_TYPE.HAIR);
+        _wear_Panel.SetActive(showingPanel == (int)ENUM_CATEGORY_TYPE.WEAR);
     }
 
     //-------Face panel---------

@@ -33,7 +33,7 @@ public class GachaPage : SingletonMonoBehaviour<GachaPage>, IPointerDownHandler 
 		} else {
 			int tAnimaiton = UnityEngine.Random.Range(0, ConstantsManager.ROULETTE_ANIMATION.Length);
 			animations = ConstantsManager.ROULETTE_ANIMATION[tAnimaiton];
-			string[] array = animations.Split ("_" [0]);
+			string[] array = animations.Split ('_');
 			if (array.Length > 0) {
 				string tTemporayCoinValue = array [array.Length - 1];
 				coins = Int32.Parse (tTemporayCoinValue);
@@ -45,7 +45,6 @@ public class GachaPage : SingletonMonoBehaviour<GachaPage>, IPointerDownHandler 
 
 	// Create Spine Animation
 	void CreateSkGraphic () {
-		skeletonGraphic = null;
 		skeletonGraphic = _spinRoulette.GetComponent<SkeletonGraphic> ();
 		skeletonGraphic.timeScale = 1f;
 		skeletonGraphic.startingLoop = false;

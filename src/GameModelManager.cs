@@ -56,13 +56,13 @@ public class GameModelManager : SingletonMonoBehaviour<GameModelManager> {
 		if (null != temporaryInitiatGameObjectList) {
 			foreach(GameObject gameObject in temporaryInitiatGameObjectList) {
 				if (null != gameObject) {
-					gameObject.gameObject.SetActive(_visible);
+					gameObject.SetActive(_visible);
 				}
 			}
 		}
 		GameObject[] lineCharaList = GameObject.FindGameObjectsWithTag(ConstantsManager.TAG_LINE_CHARA);
 		foreach(GameObject gameObject in lineCharaList) {
-			gameObject.gameObject.SetActive(_visible);
+			gameObject.SetActive(_visible);
 		}
 	}
 
@@ -95,15 +95,14 @@ public class GameModelManager : SingletonMonoBehaviour<GameModelManager> {
 
 	// Gameまで必要するObjectをLocalから取り出す
 	public GameObject InstantiateGameObjectFromPrefeb(string prefebPath) {
-		GameObject bars = GameObject.Instantiate(Resources.Load(prefebPath)) as GameObject;
-		AddTemporayObjects(bars);
-		return bars;
+		GameObject newGameObject = GameObject.Instantiate(Resources.Load(prefebPath)) as GameObject;
+		AddTemporayObjects(newGameObject);
+		return newGameObject;
 	}
 
 	// Gameまで必要するObjectをLocalから取り出す
 	public GameObject InstantiateGameObjectFromPrefebWithoutStore(string prefebPath) {
-		GameObject bars = GameObject.Instantiate(Resources.Load(prefebPath)) as GameObject;
-		return bars;
+		return GameObject.Instantiate(Resources.Load(prefebPath)) as GameObject;
 	}
 
 	// 地図のInformationをlistで保存する

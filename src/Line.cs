@@ -35,7 +35,7 @@ public class Line : MonoBehaviour {
 			}
 		}
 		points.Add (point);
-		lineRenderer.positionCount = (points.Count);
+		lineRenderer.positionCount = points.Count;
 		//　線を書かれた場所
 		lineRenderer.SetPosition(points.Count - 1, point);
 

@@ -168,12 +168,12 @@ public class LineCreator : SingletonMonoBehaviour<LineCreator>
             {
                 var ValueCountDown = 3;
 
-                var GetInactivity = inactivityTimerMaximumSecond - (float)inactivityInterval;
+                var remainingSeconds = inactivityTimerMaximumSecond - inactivityInterval;
 
-                if (GetInactivity >= ValueCountDown && (int)inactivityTimerMaximumSecond != (int)GetInactivity )
+                if (remainingSeconds >= ValueCountDown && (int)inactivityTimerMaximumSecond != (int)remainingSeconds )
                 {
                     GameEventManager.Instance.InactivityTrackerTimerUpdate
-                    (CommonObjectManager.Instance.FloatToTime(GetInactivity));
+                    (CommonObjectManager.Instance.FloatToTime(remainingSeconds));
                 }
                 else
                 {

@@ -120,7 +120,6 @@ public class Player : MonoBehaviour
 
         float rightBorder = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, dist)).x + 0.2f;
         float leftBorder = Camera.main.ViewportToWorldPoint(new Vector3(1, 0, dist)).x - 0.2f;
-        var resultVector = new Vector3(Mathf.Clamp(transform.position.x, rightBorder, leftBorder), 0, 0);
         if (transform.position.x > leftBorder)
         {
             this.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector3(-10, -10, 0), ForceMode2D.Impulse);

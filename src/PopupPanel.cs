@@ -33,7 +33,6 @@ public class PopupPanel : SingletonMonoBehaviour<PopupPanel>
         this.gameObject.transform.GetChild(3).GetChild(2).GetChild(1).GetComponent<Button>().onClick.RemoveAllListeners();
         this.gameObject.transform.GetChild(3).GetChild(2).GetChild(1).GetComponent<Button>().onClick.AddListener(ConfirmationOk);
 
-        _actionCallback = null;
         _actionCallback = actionCallback;
         Show();
     }
@@ -48,7 +47,6 @@ public class PopupPanel : SingletonMonoBehaviour<PopupPanel>
         this.gameObject.transform.GetChild(1).GetChild(4).GetChild(1).GetComponent<Button>().onClick.RemoveAllListeners();
         this.gameObject.transform.GetChild(1).GetChild(4).GetChild(1).GetComponent<Button>().onClick.AddListener(SendButtonAction);
 
-        _actionCallback = null;
         _actionCallback = actionCallback;
         Show();
     }

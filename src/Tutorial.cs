@@ -48,7 +48,7 @@ public class KeyTutorial : Tutorial
 			transform.GetChild(0).gameObject.SetActive(true);
 			keys.Add(transform.GetChild(0).gameObject);
 
-			keys.Add((TutorialManager.Instance.InitLineTutorial(GameModelManager.Instance.GetSurfacePanel(),GameEventManager.Instance.GetPlayer())));
+			keys.Add(TutorialManager.Instance.InitLineTutorial(GameModelManager.Instance.GetSurfacePanel(),GameEventManager.Instance.GetPlayer()));
 		}
 		else if ((Order == 1) && (keys.Count == 0) && TutorialManager.Instance!=null)
 		{

@@ -73,7 +73,7 @@ public class TutorialManager : MonoBehaviour
 	public void HideTutorial()
 	{
 
-		if(currentTutorial != false)
+		if(currentTutorial != null)
 			currentTutorial.CheckIfHappening();
 	}
 

@@ -9,9 +9,9 @@ public class UIAnimationHandler : SingletonMonoBehaviour<UIAnimationHandler>
     {
         if(target != null)
         {
-            if(target.GetComponent<uTools.TweenPosition>().@from.x.Equals(0.0f))
+            if(target.GetComponent<uTools.TweenPosition>().from.x.Equals(0.0f))
             {
-                target.GetComponent<uTools.TweenPosition>().@from = target.GetComponent<uTools.TweenPosition>().to;
+                target.GetComponent<uTools.TweenPosition>().from = target.GetComponent<uTools.TweenPosition>().to;
             }
 
             target.GetComponent<uTools.TweenPosition>().delay = 0.1f;
