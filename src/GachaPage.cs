@@ -21,19 +21,19 @@ public class GachaPage : SingletonMonoBehaviour<GachaPage>, IPointerDownHandler 
 	public	GameObject		_nothanksbutton;
 
 	int coins;
-	string animations;
+	string animationName;
 
 	SkeletonGraphic			skeletonGraphic;
 	bool					ShowGacha;
 
 	void UpdateAnimationName () {
 		if (ShowGacha) {
-			animations = "gacha";
+			animationName = "gacha";
 			coins = ConstantsManager.GACHA_LIST [UnityEngine.Random.Range (0, ConstantsManager.GACHA_LIST.Length)];
 		} else {
 			int tAnimaiton = UnityEngine.Random.Range(0, ConstantsManager.ROULETTE_ANIMATION.Length);
-			animations = ConstantsManager.ROULETTE_ANIMATION[tAnimaiton];
-			string[] array = animations.Split ('_');
+			animationName = ConstantsManager.ROULETTE_ANIMATION[tAnimaiton];
+			string[] array = animationName.Split ('_');
 			if (array.Length > 0) {
 				string tTemporayCoinValue = array [array.Length - 1];
 				coins = Int32.Parse (tTemporayCoinValue);
@@ -48,9 +48,9 @@ public class GachaPage : SingletonMonoBehaviour<GachaPage>, IPointerDownHandler 
 		skeletonGraphic = _spinRoulette.GetComponent<SkeletonGraphic> ();
 		skeletonGraphic.timeScale = 1f;
 		skeletonGraphic.startingLoop = false;
-		skeletonGraphic.startingAnimation = animations;
+		skeletonGraphic.startingAnimation = animationName;
 		skeletonGraphic.Initialize (true);
-		skeletonGraphic.AnimationState.SetAnimation (0, animations, false);
+		skeletonGraphic.AnimationState.SetAnimation (0, animationName, false);
 		skeletonGraphic.freeze = true;
 		skeletonGraphic.enabled = true;
 
@@ -87,7 +87,7 @@ public class GachaPage : SingletonMonoBehaviour<GachaPage>, IPointerDownHandler 
 	//When animation is complete, button will show
 	void ShowResultPageFromGacha() {
 
-		SingletonMonoBehaviour<CommonObjectManager>.Instance.UpdateIAPCoins (coins, animations);
+		SingletonMonoBehaviour<CommonObjectManager>.Instance.UpdateIAPCoins (coins, animationName);
 		_resultPanel.SetActive (true);
 		// coins value change
 		_resultPanel.gameObject.transform.GetChild(1).GetComponent<Text>().text = coins.ToString ("#,#");
